@@ -66,9 +66,7 @@ public class GameManager : MonoBehaviour
         BackgroundCheck = 1f;
 
         // Clears obstacles left over from the previous run so a retry starts on an empty track.
-        ObstacleScript[] objects = FindObjectsOfType<ObstacleScript>();
-
-        foreach (ObstacleScript o in objects)
+        foreach (ObstacleScript o in FindObjectsOfType<ObstacleScript>())
         {
             Destroy(o.gameObject);
         }

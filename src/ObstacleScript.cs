@@ -6,10 +6,8 @@ public class ObstacleScript : MonoBehaviour
 
     void Update()
     {
-        float speedx = GameManager.Instance.GameSpeed;
-
         // Moves left at the shared game speed, so obstacles stay in step with the ground.
-        transform.position += Vector3.left * speedx * Time.deltaTime;
+        transform.position += Vector3.left * GameManager.Instance.GameSpeed * Time.deltaTime;
 
         // Obstacles that have passed x = -35 are removed so they don't pile up.
         if (transform.position.x < -35f)
