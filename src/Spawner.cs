@@ -17,7 +17,7 @@ public class Spawner : MonoBehaviour
     public void OnEnable()
     {
         // The first spawn waits a random time between minRange and maxRange.
-        Invoke(nameof(MySpawner), Random.Range(minRange, maxRange));
+        Invoke(nameof(SpawnObject), Random.Range(minRange, maxRange));
     }
 
     public void OnDisable()
@@ -25,7 +25,7 @@ public class Spawner : MonoBehaviour
         CancelInvoke();
     }
 
-    void MySpawner()
+    void SpawnObject()
     {
         // Picks from the weighted list. For example, with chances 0.5 and 0.3, values below 0.5
         // pick the first, 0.5 to 0.8 pick the second, and anything higher spawns nothing.
@@ -44,6 +44,6 @@ public class Spawner : MonoBehaviour
         }
 
         // Schedules itself again, so spawning continues until OnDisable cancels it.
-        Invoke(nameof(MySpawner), Random.Range(minRange, maxRange));
+        Invoke(nameof(SpawnObject), Random.Range(minRange, maxRange));
     }
 }
